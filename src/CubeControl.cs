@@ -38,6 +38,7 @@ public class CubeControl : MonoBehaviour {
             // Input is read only while gameOn is true, so after EndGame the cubes no longer
             // respond to touches.
             GetPos();
+            KeyBoardMove();
         }
         
 
