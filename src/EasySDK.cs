@@ -132,14 +132,29 @@ public class EasySDK : MonoBehaviour {
 
     public static void CallInitAds(int adsPoint)
     {
+#if UNITY_ANDROID
+        AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo2 = jo.GetStatic<AndroidJavaObject>("currentActivity");
+        jo2.Call("initAds", adsPoint);
+#endif
     }
 
     public static void CallShowAds()
     {
+#if UNITY_ANDROID
+        AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo2 = jo.GetStatic<AndroidJavaObject>("currentActivity");
+        jo2.Call("showAds");
+#endif
     }
 
     public static void CallHideAds()
     {
+#if UNITY_ANDROID
+        AndroidJavaClass jo = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject jo2 = jo.GetStatic<AndroidJavaObject>("currentActivity");
+        jo2.Call("hideAds");
+#endif
     }
 
 
