@@ -79,7 +79,9 @@ public class EasySDK : MonoBehaviour {
 
 	}
 
-	void OnApplicationPause () {
+	void OnApplicationPause (bool pauseStatus) {
+        if (pauseStatus != isPause)
+            return;
         if (isPause)
             UmengController.onPause();
         else

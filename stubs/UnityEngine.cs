@@ -128,7 +128,7 @@ namespace UnityEngine
             Input.Advance();
         }
 
-        /// <summary>The scene's fields are set: each active behaviour gets Awake and OnEnable.</summary>
+        /// <summary>The scene's fields are set: each active behaviour gets Awake, OnApplicationPause(false) and OnEnable.</summary>
         public static void Load()
         {
             loaded = true;
@@ -182,6 +182,8 @@ namespace UnityEngine
             {
                 b.awoken = true;
                 Send(b, "Awake");
+                // As Unity does, an object that starts is told that the app is not paused.
+                Send(b, "OnApplicationPause", false);
             }
             Send(b, "OnEnable");
         }

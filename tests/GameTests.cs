@@ -245,6 +245,7 @@ public class GameTests : IDisposable
         Program.Main();
         string log = this.log.ToString();
         Assert.Matches(@"onPause\(.*\n.*onResume\(com.unity3d.player.UnityPlayer.currentActivity, YOUR_UMENG_APP_KEY, 360\)", log);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, @"onPause\("));
         Assert.EndsWith("UMGameAgent.onKillProcess(com.unity3d.player.UnityPlayer.currentActivity)" + Environment.NewLine, log);
         Assert.DoesNotContain("screens:", log);
     }
